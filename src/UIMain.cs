@@ -1,4 +1,3 @@
-using console;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

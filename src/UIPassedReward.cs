@@ -74,14 +74,14 @@ public class UIPassedReward : UIBase
         else
         {
             // When no ad is ready, the bonus is skipped and the level restarts directly.
-            XSingleton<EventManager>.Instance.SendListening(GEvents.EventEnum.Restart, null);
+            XSingleton<EventManager>.Instance.SendListening(EventEnum.Restart, null);
         }
     }
 
     public void OnBtnThanks()
     {
         DisAppear();
-        XSingleton<EventManager>.Instance.SendListening(GEvents.EventEnum.Restart, null);
+        XSingleton<EventManager>.Instance.SendListening(EventEnum.Restart, null);
     }
 
     private void OnVideoAdResult(string state)
@@ -128,7 +128,7 @@ public class UIPassedReward : UIBase
 
                         DisAppear();
 
-                        XSingleton<EventManager>.Instance.SendListening(GEvents.EventEnum.Restart, null);
+                        XSingleton<EventManager>.Instance.SendListening(EventEnum.Restart, null);
                     }
                 });
             });
@@ -140,6 +140,6 @@ public class UIPassedReward : UIBase
     {
         DisAppear();
 
-        XSingleton<EventManager>.Instance.SendListening(GEvents.EventEnum.Restart, null);
+        XSingleton<EventManager>.Instance.SendListening(EventEnum.Restart, null);
     }
 }

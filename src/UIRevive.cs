@@ -46,7 +46,7 @@ public class UIRevive : UIBase
             m_time--;
             TextTime.text = m_time.ToString();
             if (m_time <= 0)
-                XSingleton<EventManager>.Instance.SendListening(GEvents.EventEnum.Restart, null);
+                XSingleton<EventManager>.Instance.SendListening(EventEnum.Restart, null);
         }
     }
 
@@ -64,26 +64,26 @@ public class UIRevive : UIBase
             // When no ad can be shown, Revive listeners receive NoReady instead of an ad result.
             EventParams param = new EventParams();
             param.Add(AdResult.NoReady);
-            XSingleton<EventManager>.Instance.SendListening(GEvents.EventEnum.Revive, param);
+            XSingleton<EventManager>.Instance.SendListening(EventEnum.Revive, param);
         }
     }
 
     public void OnBtnRestart()
     {
-        XSingleton<EventManager>.Instance.SendListening(GEvents.EventEnum.Restart, null);
+        XSingleton<EventManager>.Instance.SendListening(EventEnum.Restart, null);
     }
 
     private void OnVideoAdResult(string state)
     {
         EventParams param = new EventParams();
         param.Add(AdResult.Finished);
-        XSingleton<EventManager>.Instance.SendListening(GEvents.EventEnum.Revive, param);
+        XSingleton<EventManager>.Instance.SendListening(EventEnum.Revive, param);
     }
 
     private void OnVideoAdFailed(string msg)
     {
         EventParams param = new EventParams();
         param.Add(AdResult.Failed);
-        XSingleton<EventManager>.Instance.SendListening(GEvents.EventEnum.Revive, param);
+        XSingleton<EventManager>.Instance.SendListening(EventEnum.Revive, param);
     }
 }

@@ -36,6 +36,7 @@ public class UITask : MonoBehaviour
             if (curridx > PlatformForm.LastTaskID)
             {
                 transform.gameObject.SetActive(false);
+                return;
             }
             else
             {
@@ -48,6 +49,7 @@ public class UITask : MonoBehaviour
             if (curridx > RoleForm.LastTaskID)
             {
                 transform.gameObject.SetActive(false);
+                return;
             }
             else
             {
@@ -91,6 +93,8 @@ public class UITask : MonoBehaviour
     private void RefreshUI(EventParams parm = null)
     {
         CheckTaskIsComplete();
+        if (!gameObject.activeSelf)
+            return;
 
         float value = (float)mCurrProgress / (float)mCurrTaskInfo.parm;
         mImageProgress.DOFillAmount(value, 0.5f).OnComplete(()=> {
