@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using GameExtension;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -176,6 +177,8 @@ public class GameTests
         Assert.False(UI<UITeach>().IsAppear || UI<UIStart>().IsAppear);
         Assert.Equal(30, Gm.mPlatforms.Count);
         Assert.Equal(1, XSingleton<UIManager>.Instance.UIStackCount);
+        Gm.StartTheGame();
+        Assert.Equal(1, Util.GetPlayTimes());
         Assert.False(Util.IsShowTutorial());
     }
 
@@ -237,11 +240,14 @@ public class GameTests
     {
         StartRun();
         Assert.Equal(30, GameHelper.GetNumberOfPlatform());
+        int onPlatforms = Gm.mPlatforms.Count(p => p.mHasDiamond);
         Jump(10);
         Assert.Equal(10, GameManager.mSteps);
         Assert.True(UI<UIMain>().m_ImageLevel.rectTransform.localPosition.x > 50f);
         Jump(20);
         int diamonds = Util.GetDiamond();
+        Assert.Equal(onPlatforms, diamonds);
+        Assert.Equal(diamonds.ToString(), Text("UIMain/ButtonDiamond"));
         Assert.Equal(2, GameHelper.ENDLESS_LEVEL);
         Assert.Equal("(3/3)", Text("UIPassedReward/m_RemainCount"));
 
