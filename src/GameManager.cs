@@ -102,7 +102,6 @@ public class GameManager : MonoBehaviour
 
         //生成关卡: 每个平台按角色到达它时的步数随机位置和钻石
         mLevelRoot = new GameObject("Level");
-        mPlatforms.Clear();
         int count = GameHelper.GetNumberOfPlatform();
         for (int i = 0; i < count; i++)
         {

@@ -38,15 +38,7 @@ public static class SimplePool
 
     public static void Despawn(GameObject go)
     {
-        GameObject prefab;
-        if (mPrefabOf.TryGetValue(go, out prefab))
-        {
-            go.SetActive(false);
-            mPools[prefab].Push(go);
-        }
-        else
-        {
-            Object.Destroy(go);
-        }
+        go.SetActive(false);
+        mPools[mPrefabOf[go]].Push(go);
     }
 }

@@ -29,15 +29,12 @@ namespace GameExtension
 
         public bool CheckVideoADReady(string blockId)
         {
-            return Ad != null && Ad.CheckVideoADReady(blockId);
+            return Ad.CheckVideoADReady(blockId);
         }
 
         public void ShowVideoAD(string blockId)
         {
-            if (Ad != null)
-            {
-                Ad.ShowVideoAD(blockId);
-            }
+            Ad.ShowVideoAD(blockId);
         }
     }
 

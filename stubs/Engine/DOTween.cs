@@ -34,7 +34,7 @@ namespace DG.Tweening
         {
             if (m_Killed) return;
             if (complete) Finish(Math.Max(m_Loops, 1) - 1);
-            m_Killed = true;
+            else m_Killed = true;
         }
 
         void Finish(int lastLoop)

@@ -346,7 +346,6 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject root in s_Roots.ToArray()) root.Kill();
-            s_Roots.Clear();
             Resources.s_Assets.Clear();
             Input.Simulate(false, 0f);
             EventSystems.EventSystem.current.m_PointerOverUI = false;
