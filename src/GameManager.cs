@@ -221,7 +221,6 @@ public class GameManager : MonoBehaviour
             return;
         }
         XSingleton<UIManager>.Instance.GetUI<UIRevive>().DisAppear();
-        XSingleton<UIManager>.Instance.GetUI<UIPassedReward>().DisAppear();
         mIsRunning = false;
         mIsJumping = false;
         mPlatforms.Clear();

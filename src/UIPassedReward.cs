@@ -74,6 +74,7 @@ public class UIPassedReward : UIBase
         else
         {
             // When no ad is ready, the bonus is skipped and the level restarts directly.
+            DisAppear();
             XSingleton<EventManager>.Instance.SendListening(EventEnum.Restart, null);
         }
     }

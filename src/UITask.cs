@@ -14,8 +14,8 @@ public class UITask : MonoBehaviour
 	
     void OnEnable()
     {
-        RefreshUI();
         XSingleton<EventManager>.Instance.AddListening(EventEnum.RefreshTaskUI, RefreshUI);
+        RefreshUI();
     }
 
     void OnDisable()

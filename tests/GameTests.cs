@@ -268,6 +268,14 @@ public class GameTests
         Player.Run("click UIPassedReward OnBtnThanks");
         Assert.Equal(2, Util.GetDoubleRewardCount());
         Assert.Equal("40", Text("UINewRecord/mTextScore"));
+
+        Player.Run("click UINewRecord OnCloseNewRecordUI");
+        Player.Run("click UIStart OnBtnStart");
+        Jump(Gm.mPlatforms.Count);
+        Player.Run("ads notready");
+        Player.Run("click UIPassedReward OnBtnVideo");
+        Assert.False(UI<UIPassedReward>().IsAppear);
+        Assert.True(UI<UINewRecord>().IsAppear);
     }
 
     [Fact]
