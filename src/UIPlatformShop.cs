@@ -12,7 +12,7 @@ public class UIPlatformShop : UIBase
     {
         base.Init(parameters);
 
-        // (1) Create the rows.
+        // Create the rows.
         int total = PlatformForm.mPlatformDict.Count;
         int currNum = 0;
         foreach (KeyValuePair<int, ItemInfo> kvp in PlatformForm.mPlatformDict)

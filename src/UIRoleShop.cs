@@ -12,7 +12,7 @@ public class UIRoleShop : UIBase
     {
         base.Init(parameters);
 
-        // (1) Create the rows.
+        // Create the rows.
         int total = RoleForm.mRoleDict.Count;
         int currNum = 0;
         foreach (KeyValuePair<int, ItemInfo> kvp in RoleForm.mRoleDict)
