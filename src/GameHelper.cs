@@ -32,10 +32,9 @@ public class GameHelper
 
 	public static string GetPerfectMessage()
 	{
-		// Incremented before indexing, so the first call returns index 1, not 0; the literal 5
-		// must match the list size.
+		// Incremented before indexing, so the first call returns index 1, not 0.
 		CountOfStr++;
-		return perfectString[CountOfStr % 5];
+		return perfectString[CountOfStr % perfectString.Count];
 	}
 
 	/// <summary>

@@ -44,8 +44,8 @@ public class UIPassedReward : UIBase
     {
         base.OnAppear();
 
-        // Shows the remaining uses over a fixed total of 3, for example (2/3).
-        m_RemainCount.text = string.Format("({0}/{1})", Util.GetDoubleRewardCount(), 3);
+        // Shows the remaining uses over the daily total, for example (2/3).
+        m_RemainCount.text = string.Format("({0}/{1})", Util.GetDoubleRewardCount(), Util.DoubleRewardPerDay);
 
         m_Btn1.SetActive(true);
         m_Btn2.SetActive(true);
