@@ -17,16 +17,16 @@ public class UIActionButton : MonoBehaviour
         mSrcY = mThisTransform.localPosition.y;
         OnRefreshState(null);
 
-        XSingleton<EventManager>.Instance.AddListening(EventEnum.OpenSetMenu, new System.Action<EventParams>(OnOpenSetMenu));
-        XSingleton<EventManager>.Instance.AddListening(EventEnum.CloseSetMenu, new System.Action<EventParams>(OnCloseSetMenu));
-        XSingleton<EventManager>.Instance.AddListening(EventEnum.RefreshSetMenu, new System.Action<EventParams>(OnRefreshState));
+        XSingleton<EventManager>.Instance.AddListening(EventEnum.OpenSetMenu, OnOpenSetMenu);
+        XSingleton<EventManager>.Instance.AddListening(EventEnum.CloseSetMenu, OnCloseSetMenu);
+        XSingleton<EventManager>.Instance.AddListening(EventEnum.RefreshSetMenu, OnRefreshState);
     }
 
     private void OnDestroy()
     {
-        XSingleton<EventManager>.Instance.RemoveListening(EventEnum.OpenSetMenu, new System.Action<EventParams>(OnOpenSetMenu));
-        XSingleton<EventManager>.Instance.RemoveListening(EventEnum.CloseSetMenu, new System.Action<EventParams>(OnCloseSetMenu));
-        XSingleton<EventManager>.Instance.RemoveListening(EventEnum.RefreshSetMenu, new System.Action<EventParams>(OnRefreshState));
+        XSingleton<EventManager>.Instance.RemoveListening(EventEnum.OpenSetMenu, OnOpenSetMenu);
+        XSingleton<EventManager>.Instance.RemoveListening(EventEnum.CloseSetMenu, OnCloseSetMenu);
+        XSingleton<EventManager>.Instance.RemoveListening(EventEnum.RefreshSetMenu, OnRefreshState);
     }
 
     private void OnOpenSetMenu(EventParams parm)

@@ -16,16 +16,16 @@ public class UIMain : UIBase
 
     void Awake()
     {
-        XSingleton<EventManager>.Instance.AddListening(EventEnum.UpdateSteps, new System.Action<EventParams>(UpdateImgLevel));
-        XSingleton<EventManager>.Instance.AddListening(EventEnum.RefreshLevelUI, new System.Action<EventParams>(RefreshLevelUI));
+        XSingleton<EventManager>.Instance.AddListening(EventEnum.UpdateSteps, UpdateImgLevel);
+        XSingleton<EventManager>.Instance.AddListening(EventEnum.RefreshLevelUI, RefreshLevelUI);
         m_ImageLevelStartPosX = m_ImageLevel.rectTransform.localPosition.x;
         m_DestX = m_ImageLevelStartPosX;
     }
 
     void OnDestroy()
     {
-        XSingleton<EventManager>.Instance.RemoveListening(EventEnum.UpdateSteps, new System.Action<EventParams>(UpdateImgLevel));
-        XSingleton<EventManager>.Instance.RemoveListening(EventEnum.RefreshLevelUI, new System.Action<EventParams>(RefreshLevelUI));
+        XSingleton<EventManager>.Instance.RemoveListening(EventEnum.UpdateSteps, UpdateImgLevel);
+        XSingleton<EventManager>.Instance.RemoveListening(EventEnum.RefreshLevelUI, RefreshLevelUI);
     }
 
     public override void Init(object[] parameters)

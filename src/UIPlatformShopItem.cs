@@ -21,7 +21,7 @@ public class UIPlatformShopItem : MonoBehaviour
 
     private void Awake()
     {
-        XSingleton<EventManager>.Instance.AddListening(EventEnum.SelectPlatform, new System.Action<EventParams>(RefreshSelectPlatform));
+        XSingleton<EventManager>.Instance.AddListening(EventEnum.SelectPlatform, RefreshSelectPlatform);
     }
 
     public void Init(ItemInfo data)
@@ -133,6 +133,6 @@ public class UIPlatformShopItem : MonoBehaviour
 
     private void OnDestroy()
     {
-        XSingleton<EventManager>.Instance.RemoveListening(EventEnum.SelectPlatform, new System.Action<EventParams>(RefreshSelectPlatform));
+        XSingleton<EventManager>.Instance.RemoveListening(EventEnum.SelectPlatform, RefreshSelectPlatform);
     }
 }
