@@ -232,8 +232,7 @@ public class GameHelper
 	{
 		get { 
 			// Defaults to 1 when no level was saved; each set writes to disk at once with Save.
-			int level = PlayerPrefs.GetInt ("ENDLESS_LEVEL", 1);
-			return level;
+			return PlayerPrefs.GetInt ("ENDLESS_LEVEL", 1);
 		}
 		set { 
 			PlayerPrefs.SetInt ("ENDLESS_LEVEL", value);

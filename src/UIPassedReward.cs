@@ -66,10 +66,10 @@ public class UIPassedReward : UIBase
 
     public void OnBtnVideo()
     {
-        string videoid = GameExtension.SDKManager.Instance.SDKPlatformArgs.VideoId;
-        if (GameExtension.SDKManager.Instance.CheckVideoADReady(videoid))
+        string videoid = SDKManager.Instance.SDKPlatformArgs.VideoId;
+        if (SDKManager.Instance.CheckVideoADReady(videoid))
         {
-            GameExtension.SDKManager.Instance.ShowVideoAD(videoid);
+            SDKManager.Instance.ShowVideoAD(videoid);
         }
         else
         {

@@ -54,10 +54,10 @@ public class UIRevive : UIBase
     {
         // Stopping the timer first keeps it from restarting the level while the ad plays.
         StopCoroutine("CountDown");
-        string videoid = GameExtension.SDKManager.Instance.SDKPlatformArgs.VideoId;
-        if (GameExtension.SDKManager.Instance.CheckVideoADReady(videoid))
+        string videoid = SDKManager.Instance.SDKPlatformArgs.VideoId;
+        if (SDKManager.Instance.CheckVideoADReady(videoid))
         {
-            GameExtension.SDKManager.Instance.ShowVideoAD(videoid);
+            SDKManager.Instance.ShowVideoAD(videoid);
         }
         else
         {

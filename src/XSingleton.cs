@@ -13,16 +13,16 @@ using UnityEngine;
         {
             get
             {
-                if (XSingleton<T>._Instance == null)
+                if (_Instance == null)
                 {
-                    XSingleton<T>._Instance = Activator.CreateInstance<T>();
+                    _Instance = Activator.CreateInstance<T>();
                 }
-                return XSingleton<T>._Instance;
+                return _Instance;
             }
         }
 
         public static void Destroy()
         {
-            XSingleton<T>._Instance = default(T);
+            _Instance = default(T);
         }
     }
